@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum BossState
+{
+    Guard,
+    Dead,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum PlayerState
+{
+    Idle,
+    Interacting,
+    Powering,
+    Talking,
+    Waiting,
+    Dead,
+}
