@@ -44,15 +44,14 @@ public static class Program
                     Console.WriteLine("  " + gameObject.name + " appears at " + Position(gameObject.transform.position));
                 }
             }
-            shown.RemoveWhere(gameObject =>
+            foreach (var gameObject in new List<GameObject>(shown))
             {
-                if (gameObject)
+                if (!gameObject)
                 {
-                    return false;
+                    Console.WriteLine("  " + gameObject.name + " goes");
+                    shown.Remove(gameObject);
                 }
-                Console.WriteLine("  " + gameObject.name + " goes");
-                return true;
-            });
+            }
         }
         if (Application.quitRequested)
         {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,8 +14,7 @@ public class Jobs
         Assert.Equal(0, level.spawn.panel.color.a);
         level.Run(0.2f);
         Assert.True(level.player.gameObject.activeSelf);
-        var particle = ((List<GameObject>)Engine.Objects).Find(gameObject => gameObject.name == "Particle(Clone)");
-        Assert.Equal(level.player.transform.position, particle.transform.position);
+        Assert.Equal(level.player.transform.position, Play.Named("Particle(Clone)")[0].transform.position);
         level.Move(1, 0, 0.1f);
         Assert.Equal(1, level.player.transform.position.x, 3);
         Assert.Equal(level.player.transform.position.x, level.cam.transform.position.x);
@@ -57,7 +55,7 @@ public class Jobs
         var play = new Play();
         play.Learn("Scale");
         Assert.Equal(new[] { "SCALE", "''You obtained the knowledge to change the size of objects''" }, play.player.stringToSay);
-        Assert.Empty(play.Named("Fixbook Scale"));
+        Assert.Empty(Play.Named("Fixbook Scale"));
         play.Fix(play.level.well, 0);
         Assert.Equal(play.level.ui.commands[0], play.level.ui.activeCommands[0]);
     }
@@ -76,7 +74,7 @@ public class Jobs
         Assert.False(play.level.tube.GetComponent<PolygonCollider2D>().enabled);
         Assert.Equal(play.level.house.rightMaterial, play.level.house.GetComponent<MeshRenderer>().material);
         Assert.All(new[] { play.level.well, play.level.tree, play.level.tube, play.level.house }, bug => Assert.True(bug.done));
-        Assert.Equal(5, play.Named("Particle(Clone)").Count);
+        Assert.Equal(5, Play.Named("Particle(Clone)").Length);
     }
 
     [Fact]
@@ -121,11 +119,11 @@ public class Jobs
         var play = new Play();
         play.Mend(0, 2);
         play.UsePower(0);
-        Assert.Equal(play.player.transform.position, play.Named("PlayerCopy(Clone)")[0].transform.position);
+        Assert.Equal(play.player.transform.position, Play.Named("PlayerCopy(Clone)")[0].transform.position);
         play.level.Run(9.9f);
-        Assert.Single(play.Named("PlayerCopy(Clone)"));
+        Assert.Single(Play.Named("PlayerCopy(Clone)"));
         play.level.Run(0.1f);
-        Assert.Empty(play.Named("PlayerCopy(Clone)"));
+        Assert.Empty(Play.Named("PlayerCopy(Clone)"));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -18,9 +18,9 @@ public class Play
         get { return level.player; }
     }
 
-    public List<GameObject> Named(string name)
+    public static GameObject[] Named(string name)
     {
-        return ((List<GameObject>)Engine.Objects).FindAll(gameObject => gameObject.name == name);
+        return Array.FindAll(Engine.Objects, gameObject => gameObject.name == name);
     }
 
     public void At(float x, float y)

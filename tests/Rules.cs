@@ -40,7 +40,7 @@ public class Rules
         Assert.Equal(4, play.player.hp);
         play.UsePower(0);
         Assert.Equal(PlayerState.Idle, play.player.playerState);
-        Assert.Empty(play.Named("PlayerCopy(Clone)"));
+        Assert.Empty(Play.Named("PlayerCopy(Clone)"));
     }
 
     [Fact]

@@ -23,9 +23,9 @@ namespace UnityEngine
             public int frame;
         }
 
-        public static IReadOnlyList<GameObject> Objects
+        public static GameObject[] Objects
         {
-            get { return objects; }
+            get { return objects.ToArray(); }
         }
 
         public static void NewScene()

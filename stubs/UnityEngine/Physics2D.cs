@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Collider2D : Component
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         // A box scaled by its transform's localScale
         internal Vector2 Size()
@@ -19,9 +18,7 @@ namespace UnityEngine
 
         internal Vector2 Center()
         {
-            var position = transform.position;
-            var scale = transform.localScale;
-            return new Vector2(position.x + offset.x * scale.x, position.y + offset.y * scale.y);
+            return new Vector2(transform.position.x, transform.position.y);
         }
     }
 
