@@ -61,6 +61,17 @@ public class Jobs
     }
 
     [Fact]
+    public void OpenBarPressedInAFrameWithNoPhysicsStepStillOpensTheFixes()
+    {
+        var play = new Play();
+        play.At(play.level.well.transform.position.x - 1.2f, 0);
+        Input.PressButton("OpenBar");
+        Engine.Step(Level.Frame / 2);
+        play.level.Run(Level.Frame);
+        Assert.Equal(PlayerState.Interacting, play.player.playerState);
+    }
+
+    [Fact]
     public void EachFixMendsTheBugThatNeedsIt()
     {
         var play = new Play();

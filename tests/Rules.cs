@@ -87,4 +87,17 @@ public class Rules
         play.PressPillars(4, 5, 3);
         Assert.False(play.level.gate.activeSelf);
     }
+
+    [Fact]
+    public void CaviaKeepsItsScaleAndMakesOneCopy()
+    {
+        var play = new Play();
+        var cavia = new GameObject("Cavia");
+        cavia.transform.localScale = new Vector3(2, 2, 1);
+        cavia.AddComponent<Rigidbody>();
+        cavia.AddComponent<Cavia>();
+        play.level.Run(0.1f);
+        Assert.Equal(new Vector3(2, 2, 1), cavia.transform.localScale);
+        Assert.Single(Play.Named("PlayerCopy(Clone)"));
+    }
 }

@@ -14,6 +14,9 @@ namespace UnityEngine
         static List<Routine> routines = new List<Routine>();
         static double time;
         static int frame;
+        // Physics runs in steps of 0.02 s: none in a short frame, more in a long one
+        const float FixedStep = 0.02f;
+        static double physicsDue;
 
         class Routine
         {
@@ -37,6 +40,7 @@ namespace UnityEngine
             Input.Clear();
             Input.axes.Clear();
             Application.quitRequested = false;
+            physicsDue = 0;
         }
 
         // An object outside the scene: no messages, no physics until it is instantiated
@@ -45,12 +49,13 @@ namespace UnityEngine
             return new GameObject(name, false);
         }
 
-        // One frame: Start for new behaviours, one physics step, Update, coroutines, then the destroys
+        // One frame: Start for new behaviours, the physics steps due, Update, coroutines, then the destroys
         public static void Step(float seconds)
         {
             Time.deltaTime = seconds;
             time += seconds;
             frame++;
+            physicsDue += seconds;
             foreach (var behaviour in Behaviours())
             {
                 if (!behaviour.started && Receives(behaviour))
@@ -59,7 +64,18 @@ namespace UnityEngine
                     Send(behaviour, "Start");
                 }
             }
-            Physics2D.Step(seconds);
+            while (physicsDue >= FixedStep - 0.0001)
+            {
+                physicsDue -= FixedStep;
+                foreach (var behaviour in Behaviours())
+                {
+                    if (behaviour.started && Receives(behaviour))
+                    {
+                        Send(behaviour, "FixedUpdate");
+                    }
+                }
+                Physics2D.Step(FixedStep);
+            }
             foreach (var behaviour in Behaviours())
             {
                 if (behaviour.started && Receives(behaviour))

@@ -37,7 +37,7 @@ namespace UnityEngine
         public Vector2 velocity;
     }
 
-    // 3D: only compiled, for a scratch script that nothing places
+    // 3D: only for the scratch script Cavia, which the level doesn't place; the force does nothing
     public class Rigidbody : Component
     {
         public void AddForce(Vector3 force)

@@ -44,6 +44,10 @@ public class Bug : MonoBehaviour
 
     public bool done;
 
+    //OpenBar pressed since the last physics step, and for this step's triggers
+    bool openBarPressed = false;
+    bool openBarThisStep = false;
+
     void Start()
     {
         collider = GetComponent<PolygonCollider2D>();
@@ -57,6 +61,12 @@ public class Bug : MonoBehaviour
 
     private void Update()
     {
+        //Keeps the press for the next physics step, which may not come every frame
+        if (Input.GetButtonDown("OpenBar"))
+        {
+            openBarPressed = true;
+        }
+
         if (canAddForce && transform.position.x == pillar.transform.position.x && transform.position.y == pillar.transform.position.y)
         {
             canAddForce = false;
@@ -69,13 +79,19 @@ public class Bug : MonoBehaviour
         }
     }
 
+    private void FixedUpdate()
+    {
+        openBarThisStep = openBarPressed;
+        openBarPressed = false;
+    }
+
     //Set the function to presss
     private void OnTriggerStay2D(Collider2D other)
     {
         //Checks if collides with the player
         if (other.gameObject.tag == "Player")
         {
-            if (GameManager.instance.player.playerState != PlayerState.Interacting && Input.GetButtonDown("OpenBar") && GameManager.instance.player.playerState == PlayerState.Idle)
+            if (GameManager.instance.player.playerState != PlayerState.Interacting && openBarThisStep && GameManager.instance.player.playerState == PlayerState.Idle)
             {
                 GameManager.instance.player.Interact();
                 GameManager.instance.player.bugSelected = this;

@@ -8,11 +8,14 @@ public class Cavia : MonoBehaviour
     private Rigidbody rigidbody;
     private Vector3 direction;
     private bool isAlive;
+    private bool copied;
 
     // Start is called before the first frame update
     void Start()
     {
-
+        player = GameManager.instance.player.playerCopy;
+        rigidbody = GetComponent<Rigidbody>();
+        newScale = transform.localScale;
     }
 
     // Update is called once per frame
@@ -22,7 +25,12 @@ public class Cavia : MonoBehaviour
 
         transform.localScale = newScale;
 
-        Instantiate(player, transform.position, Quaternion.identity);
+        //One copy, not one a frame
+        if (!copied)
+        {
+            Instantiate(player, transform.position, Quaternion.identity);
+            copied = true;
+        }
 
         rigidbody.AddForce(direction);
     }
