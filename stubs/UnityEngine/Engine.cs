@@ -67,22 +67,10 @@ namespace UnityEngine
             while (physicsDue >= FixedStep - 0.0001)
             {
                 physicsDue -= FixedStep;
-                foreach (var behaviour in Behaviours())
-                {
-                    if (behaviour.started && Receives(behaviour))
-                    {
-                        Send(behaviour, "FixedUpdate");
-                    }
-                }
+                SendToStarted("FixedUpdate");
                 Physics2D.Step(FixedStep);
             }
-            foreach (var behaviour in Behaviours())
-            {
-                if (behaviour.started && Receives(behaviour))
-                {
-                    Send(behaviour, "Update");
-                }
-            }
+            SendToStarted("Update");
             foreach (var routine in routines.ToArray())
             {
                 if (!Receives(routine.owner))
@@ -103,6 +91,18 @@ namespace UnityEngine
             }
             destroyQueue.Clear();
             Input.Clear();
+        }
+
+        // A message to every started behaviour still active in the scene
+        static void SendToStarted(string message)
+        {
+            foreach (var behaviour in Behaviours())
+            {
+                if (behaviour.started && Receives(behaviour))
+                {
+                    Send(behaviour, message);
+                }
+            }
         }
 
         internal static void Add(GameObject gameObject)
