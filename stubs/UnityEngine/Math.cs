@@ -54,17 +54,12 @@ namespace UnityEngine
         }
     }
 
-    // Keeps the Euler angles it was made from
+    // Keeps only its Euler angles
     public struct Quaternion
     {
         public Vector3 eulerAngles;
 
         public static Quaternion identity { get { return new Quaternion(); } }
-
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return new Quaternion { eulerAngles = new Vector3(x, y, z) };
-        }
     }
 
     public struct Color

@@ -358,7 +358,7 @@ public class Bug : MonoBehaviour
             done = true;
             trigger.enabled = false;
             
-            Instantiate(GameManager.instance.particle, new Vector3(transform.position.x, transform.position.y, -5), Quaternion.Euler(0, 0, 0));
+            Instantiate(GameManager.instance.particle, new Vector3(transform.position.x, transform.position.y, -5), Quaternion.identity);
 
             if (this.firstWaterWell)
             {
